@@ -202,9 +202,9 @@ public class MainGameController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(_currentGameState == GameState.Running){
-            // Distance grows by one velocity step per frame, not by time, so scoring follows frame
-            // rate.
-            _distance += GameVelocity;
+            // Distance grows by one velocity step per frame, scaled by Time.timeScale so a paused
+            // run stands still; scoring still follows frame rate.
+            _distance += GameVelocity * Time.timeScale;
             _distancePoints = (int)_distance;
 
             _chunkManager.SetDistance (_distance);

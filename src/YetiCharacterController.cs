@@ -171,8 +171,8 @@ public class YetiCharacterController : MonoBehaviour {
             
             var pos = gameObject.transform.position;
             // The velocity is signed, so the sign chosen in ChangeWalls sets the side the
-            // character moves to.
-            gameObject.transform.position = new Vector3(pos.x + _currentSideVelocity, pos.y, pos.z);
+            // character moves to; Time.timeScale stops it while paused.
+            gameObject.transform.position = new Vector3(pos.x + _currentSideVelocity * Time.timeScale, pos.y, pos.z);
 
             if(_touchingWalls.Count > 0){
                 GameObject objectToSnap = null;

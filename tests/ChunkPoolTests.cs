@@ -6,49 +6,21 @@ using Xunit;
 
 public class ChunkPoolTests
 {
+    readonly GameScene _scene;
     readonly ChuncksManager _manager;
-    readonly GameObject _chunksRoot;
-    readonly GameObject _logo;
 
     public ChunkPoolTests()
     {
         EngineHost.Reset();
-        var wall = EngineHost.Prefab(new GameObject("Wall"));
-        wall.tag = "Wall";
-        wall.AddComponent<BoxCollider>().size = new Vector3(40, 100, 1);
-        wall.AddComponent<WallController>();
-        var pack = EngineHost.Prefab(new GameObject("Pack"));
-        pack.tag = "CollectablePack";
-        pack.AddComponent<BoxCollider>();
-        var collectables = new GameObject("Collectables");
-        collectables.transform.parent = pack.transform;
-        new GameObject("Pickup").transform.parent = collectables.transform;
-        pack.AddComponent<WallController>()._collectables = collectables;
-        var chunk = ScriptableObject.CreateInstance<ChunkStructure>();
-        chunk._wallsInThisChunck = new[] {
-            new WallStructure { _wallPrefab = wall, _positionOnChunk = new Vector3(200, 500, 0) },
-            new WallStructure { _wallPrefab = pack, _positionOnChunk = new Vector3(0, 300, 0) } };
-
-        var scene = new GameObject("Scene");
-        scene.SetActive(false);
-        _chunksRoot = new GameObject("Chunks");
-        _chunksRoot.transform.parent = scene.transform;
-        _logo = new GameObject("Logo");
-        _logo.transform.parent = _chunksRoot.transform;
-        _logo.AddComponent<UIAnchor>().enabled = false;
-        var managerObject = new GameObject("ChunkManager");
-        managerObject.transform.parent = scene.transform;
-        _manager = managerObject.AddComponent<ChuncksManager>();
-        _manager._chunksRoot = _chunksRoot;
-        _manager._chunksAvailable = new[] { chunk };
-        _manager._walls = new[] { new ObjectPoolModel { _prefab = wall, _amount = 4 }, new ObjectPoolModel { _prefab = pack, _amount = 1 } };
-        scene.SetActive(true);
+        _scene = GameScene.Load();
+        _manager = _scene.Chunks;
+        _manager._chunksAvailable = new[] { _scene.PlainChunk };
         EngineHost.Step();
     }
 
     WallController[] Spawned()
     {
-        return _chunksRoot.transform.Cast<Transform>().Select(t => t.GetComponent<WallController>()).Where(w => w != null).ToArray();
+        return _manager._chunksRoot.transform.Cast<Transform>().Select(t => t.GetComponent<WallController>()).Where(w => w != null).ToArray();
     }
 
     [Fact]
@@ -57,9 +29,9 @@ public class ChunkPoolTests
         _manager.SetDistance(1f);
 
         var walls = Spawned();
-        Assert.Equal(2, walls.Length);
+        Assert.Equal(new[] { "RightWall", "LeftWall", "CollectablePack" }, walls.Select(w => w.name));
         Assert.All(walls, w => Assert.True(w.gameObject.activeSelf));
-        Assert.Equal(new Vector3(200, 500 - 1024, 0), walls.Single(w => w.tag == "Wall").transform.localPosition);
+        Assert.Equal(new Vector3(200, 662 - 1024, 0), walls[0].transform.localPosition);
     }
 
     [Fact]
@@ -67,27 +39,29 @@ public class ChunkPoolTests
     {
         _manager.SetDistance(1f);
         var walls = Spawned();
+        _scene.Game._yetiLogoAnchor.enabled = false;
 
         _manager.Reset();
 
         Assert.Empty(Spawned());
         Assert.All(walls, w => Assert.False(w.gameObject.activeSelf));
         Assert.All(walls, w => Assert.Same(_manager.transform, w.transform.parent));
-        Assert.True(_logo.GetComponent<UIAnchor>().enabled);
+        Assert.True(_scene.Game._yetiLogoAnchor.enabled);
     }
 
     [Fact]
     public void WallPastOnePointThreeScreensReturnsItself()
     {
         _manager.SetDistance(1f);
-        var first = Spawned().Single(w => w.tag == "Wall");
-        _manager.SetDistance(1f + 960 * 1.3f + 700);
+        var first = Spawned()[0];
+        var taller = Spawned()[1];
+        _manager.SetDistance(1f + 960 * 1.3f + 1100);
 
         EngineHost.Step();
 
         Assert.False(first.gameObject.activeSelf);
         Assert.Same(_manager.transform, first.transform.parent);
-        Assert.True(Spawned().Single(w => w.tag == "Wall").gameObject.activeSelf);
+        Assert.Same(_manager._chunksRoot.transform, taller.transform.parent);
     }
 
     [Fact]
@@ -95,7 +69,7 @@ public class ChunkPoolTests
     {
         _manager.SetDistance(1f);
         var pack = Spawned().Single(w => w.tag == "CollectablePack");
-        var pickup = pack._collectables.transform.Find("Pickup").gameObject;
+        var pickup = pack._collectables.transform.Find("Pickup0").gameObject;
         pickup.SetActive(false);
         _manager.Reset();
 
