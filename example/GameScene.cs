@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class GameScene
+public partial class GameScene
 {
     public GameObject Root;
     public MainGameController Game;
@@ -22,10 +22,7 @@ public class GameScene
     // before the game, whose Start relies on their Instance.
     public static GameScene Load()
     {
-        var ads = EngineHost.Prefab(new GameObject("AdsManager"));
-        ads.AddComponent<AdsManager>();
-        EngineHost.AddResource("Ads/AdsManager", ads);
-
+        FillResources();
         var s = new GameScene();
         s.Root = new GameObject("UI Root");
         s.Root.SetActive(false);
