@@ -173,6 +173,8 @@ public class FacebookConnectionManager : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
+		UpdateStateMachine();
+		if (_actionQueue != null) UpdateActionQueuee();
 	}
 	
 	public void UnloadPhotos()
