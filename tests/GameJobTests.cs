@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class GameJobTests
+public partial class GameJobTests
 {
     GameScene _scene;
 

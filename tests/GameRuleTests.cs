@@ -3,18 +3,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class GameRuleTests
+// The rules the game's jobs rest on.
+public partial class GameJobTests
 {
-    readonly GameScene _scene;
-
-    public GameRuleTests()
-    {
-        EngineHost.Reset();
-        _scene = GameScene.Load();
-        _scene.Chunks._chunksAvailable = new[] { _scene.PlainChunk };
-        EngineHost.Step();
-    }
-
     [Theory]
     [InlineData(0, "Bronze")]
     [InlineData(500, "Bronze")]
@@ -22,6 +13,7 @@ public class GameRuleTests
     [InlineData(1501, "Gold")]
     public void TheMedalIsTheLastThresholdPassedStrictlyWithTheFirstAsFallback(int points, string medal)
     {
+        Load();
         _scene.GameOver.ShowGameOver(points, 0);
 
         Assert.Equal(new[] { medal }, _scene.GameOver._medals.Where(m => m.MedalSprite.activeSelf).Select(m => m.MedalSprite.name));
@@ -30,6 +22,7 @@ public class GameRuleTests
     [Fact]
     public void TheBestIsKeptOnlyWhenStrictlyHigher()
     {
+        Load();
         _scene.GameOver.ShowGameOver(600, 1);
         Assert.True(_scene.GameOver._newBestArrow.activeSelf);
 
@@ -45,38 +38,38 @@ public class GameRuleTests
     [Fact]
     public void AWallIsTakenOnlyInTheDirectionOfTravel()
     {
-        Assert.Null(_scene.Click("start"));
+        Load();
+        Click("start");
         EngineHost.Step(400);
-        Assert.Null(_scene.Click("tap"));
+        Click("tap");
         EngineHost.Step(5);
         var behind = new GameObject("WallBehind");
         behind.tag = "Wall";
         behind.AddComponent<BoxCollider>().size = new Vector3(40, 2000, 1);
         behind.transform.parent = _scene.Root.transform;
-        behind.transform.localPosition = new Vector3(_scene.Hero.transform.localPosition.x + 40, 0, 0);
+        behind.transform.localPosition = new Vector3(HeroX + 40, 0, 0);
 
         EngineHost.Step(2);
 
-        Assert.Equal(YetiCharacterController.YetiState.ChangingWalls, _scene.Hero.CurrentState);
+        Assert.Equal(YetiCharacterController.YetiState.ChangingWalls, HeroState);
     }
 
     [Fact]
     public void ATapIsUsedByOneJumpOnly()
     {
-        Assert.Null(_scene.Click("start"));
-        EngineHost.Step(400);
-        Assert.Null(_scene.Click("tap"));
-        EngineHost.Step(70);
-        Assert.Equal(YetiCharacterController.YetiState.SnappedToWall, _scene.Hero.CurrentState);
+        Load();
+        StartAndCross();
+        Assert.Equal(YetiCharacterController.YetiState.SnappedToWall, HeroState);
 
         EngineHost.Step(900);
 
-        Assert.Equal(YetiCharacterController.YetiState.Dead, _scene.Hero.CurrentState);
+        Assert.Equal(YetiCharacterController.YetiState.Dead, HeroState);
     }
 
     [Fact]
     public void TheInHouseAdComesAfterFiveThenFifteenThenThirtyFiveSessions()
     {
+        Load();
         var shown = new List<int>();
         for (int session = 1; session <= 56; session++)
         {
@@ -91,6 +84,7 @@ public class GameRuleTests
     [Fact]
     public void AChunkIsSpawnedEvery1024OfDistance()
     {
+        Load();
         _scene.Chunks.SetDistance(1f);
         _scene.Chunks.SetDistance(1025f);
         Assert.Equal(4, _scene.Chunks._chunksRoot.transform.childCount);

@@ -25,12 +25,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public override bool Equals(object other) { return base.Equals(other); }
-
-        public override int GetHashCode() { return base.GetHashCode(); }
-
-        public override string ToString() { return name; }
-
         public static Object Instantiate(Object original)
         {
             var source = original as GameObject;
@@ -41,9 +35,8 @@ namespace UnityEngine
             {
                 if (pair.Key is Component && !(pair.Key is Transform)) CopyFields((Component)pair.Key, (Component)pair.Value, map);
             }
-            var was = EngineHost.ActiveStates(clone);
             EngineHost.Roots.Add(clone);
-            EngineHost.Refresh(clone, was);
+            EngineHost.Refresh(clone, clone.Tree().ConvertAll(g => false));
             return clone;
         }
 
@@ -82,7 +75,7 @@ namespace UnityEngine
             {
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsNotSerialized || field.IsInitOnly) continue;
+                    if (field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsInitOnly) continue;
                     field.SetValue(to, Remap(field.GetValue(from), map));
                 }
             }
