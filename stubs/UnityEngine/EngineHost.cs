@@ -60,9 +60,7 @@ namespace UnityEngine
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Resources._table.Clear();
             PlayerPrefs._ints.Clear();
-            Input._touches.Clear();
-            Input._keysDown.Clear();
-            GUILayout._clicked = null;
+            ClearInput();
             Random.seed = 0;
             foreach (var type in typeof(EngineHost).Assembly.GetTypes())
             {
@@ -104,10 +102,16 @@ namespace UnityEngine
                 Call(behaviours, "LateUpdate");
                 Call(behaviours, "OnGUI");
                 if (Time.timeScale > 0f) StepTriggers();
-                Input._touches.Clear();
-                Input._keysDown.Clear();
-                GUILayout._clicked = null;
+                ClearInput();
             }
+        }
+
+        // The host's touches, keys and clicks last one frame.
+        static void ClearInput()
+        {
+            Input._touches.Clear();
+            Input._keysDown.Clear();
+            GUILayout._clicked = null;
         }
 
         static bool Live(MonoBehaviour b) { return b && b._enabled && b.gameObject.activeInHierarchy; }
