@@ -19,7 +19,6 @@ namespace UnityEngine
 
         public static float timeScale = 1f;
 
-        public static float deltaTime { get { return (float)(FrameSeconds * timeScale); } }
         public static float time { get { return (float)_time; } }
         public static float realtimeSinceStartup { get { return (float)_realtime; } }
     }
