@@ -19,10 +19,11 @@ public partial class GameScene
     public readonly Dictionary<string, GameObject> Buttons = new Dictionary<string, GameObject>();
 
     // Built inactive, filled in, then activated, as Unity loads a scene. The screens, the in-house ads and the collectables come
-    // before the game, whose Start relies on their Instance.
+    // before the game, whose Start relies on their Instance. The language is the system's, loaded as the game starts.
     public static GameScene Load()
     {
         FillResources();
+        LocaleManager.LoadDatabase();
         var s = new GameScene();
         s.Root = new GameObject("UI Root");
         s.Root.SetActive(false);
@@ -178,6 +179,11 @@ public partial class GameScene
         GameObject button;
         if (!Buttons.TryGetValue(command, out button)) return "unknown command: " + command;
         if (!button.activeInHierarchy) return command + ": that button is not on screen";
+        // As NGUI gives a touch to the topmost widget, a screen that is up takes the clicks meant for what lies under it.
+        foreach (var cover in new[] { Pause._uiRoot, InternalAds._internalAdRoot })
+        {
+            if (cover.activeSelf && button.transform.parent != cover.transform) return command + ": " + cover.name + " covers that button";
+        }
         button.SendMessage("OnClick");
         EngineHost.Step();
         return null;

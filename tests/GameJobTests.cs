@@ -34,7 +34,11 @@ public partial class GameJobTests
     [Fact]
     public void StartJumpsToAWallAndCountsTheScore()
     {
+        EngineHost.Reset();
+        LocaleManager.LoadDatabase();
+        Assert.Equal("ok", LocaleManager.GetString("ok"));
         Load();
+        Assert.Equal("OK", LocaleManager.GetString("ok"));
         Click("start");
         EngineHost.Step(30);
         Assert.Equal(YetiCharacterController.YetiState.SnappedToWall, HeroState);
@@ -156,6 +160,11 @@ public partial class GameJobTests
 
         Click("resume");
         Assert.True(_scene.Game.DistancePoints > distance);
+        EngineHost.Step(100);
+        Click("pause");
+        Assert.Equal("tap: PauseUI covers that button", _scene.Click("tap"));
+        Click("resume");
+        Assert.Equal(YetiCharacterController.YetiState.SnappedToWall, HeroState);
         Click("pause");
         Click("home");
         Assert.True(_scene.MainScreen._uiRoot.activeSelf);
@@ -198,6 +207,8 @@ public partial class GameJobTests
         Click("home");
         Assert.True(_scene.InternalAds._internalAdRoot.activeSelf);
         Assert.Single(_scene.InternalAds._allAds, ad => ad.activeSelf);
+        Assert.NotNull(_scene.Click("start"));
+        Assert.Equal(MainGameController.GameState.TapToStart, _scene.Game.CurrentGameState);
 
         Click("store");
         Assert.Contains("Application.OpenURL(https://play.google.com/store/apps/details?id=com.prirolix.killallzombies)", EngineHost.Log);
