@@ -323,7 +323,13 @@ public class FacebookConnectionManager : MonoBehaviour
 						
 					break;
 					case FacebookState.GetFriends:
+						var playerFields = new Dictionary<string,object>();
+						playerFields["fields"] = "id,name,picture";
+						Facebook.instance.graphRequest("me", HTTPVerb.GET, playerFields, infoRecievedPlayer);
 						
+						var friendFields = new Dictionary<string,object>();
+						friendFields["fields"] = "id,name,installed,picture";
+						Facebook.instance.graphRequest("me/friends", HTTPVerb.GET, friendFields, infoRecievedFriends);
 					break;
 					case FacebookState.Avaliable:
 						
@@ -430,9 +436,28 @@ public class FacebookConnectionManager : MonoBehaviour
 		}
 		else
 		{
-			_playerInfo = new FriendInfo();
+			_playerInfo = MakeFriendInfo((Dictionary<string, object>)result);
 			_playerInfo.IsPlayer = true;
+			_playerInfo.PlayThisGame = true;
 		}
+	}
+	
+	//a user of the graph as the game keeps it
+	private FriendInfo MakeFriendInfo(Dictionary<string, object> user)
+	{
+		FriendInfo friend = new FriendInfo();
+		friend.FacebookID = (string)user["id"];
+		friend.Name = (string)user["name"];
+		friend.PlayThisGame = user.ContainsKey("installed") && (bool)user["installed"];
+		friend.PhotoURL = string.Empty;
+		
+		if (user.ContainsKey("picture"))
+		{
+			Dictionary<string, object> picture = (Dictionary<string, object>)((Dictionary<string, object>)user["picture"])["data"];
+			friend.PhotoURL = (string)picture["url"];
+		}
+		
+		return friend;
 	}
 	
 	
@@ -460,11 +485,38 @@ public class FacebookConnectionManager : MonoBehaviour
 			{
 				_allFriends = new List<FriendInfo>();
 			}
+			
+			foreach (object friend in (List<object>)((Dictionary<string, object>)result)["data"])
+			{
+				_allFriends.Add(MakeFriendInfo((Dictionary<string, object>)friend));
+			}
+			
+			Facebook.instance.graphRequest("app/scores", HTTPVerb.GET, new Dictionary<string,object>(), ScoresRecieved);
     }
 	}
 	
 	private void ScoresRecieved(string error, object result)
 	{
+		if (error == null)
+		{
+			List<FriendInfo> users = new List<FriendInfo>(_allFriends);
+			users.Add(_playerInfo);
+			
+			foreach (object entry in (List<object>)((Dictionary<string, object>)result)["data"])
+			{
+				Dictionary<string, object> score = (Dictionary<string, object>)entry;
+				string id = (string)((Dictionary<string, object>)score["user"])["id"];
+				
+				foreach (FriendInfo user in users)
+				{
+					if (user != null && user.FacebookID == id)
+					{
+						user.Score = (int)(long)score["score"];
+					}
+				}
+			}
+		}
+		
 		SelectPlayersThatPlayedTheGame();
 	}
 	
@@ -519,6 +571,11 @@ public class FacebookConnectionManager : MonoBehaviour
 		_friendsWithGame.Sort(new SortFriendInfos());
 			
 		CheckFacebookStage();
+		
+		if (FriendsRetrieved != null)
+		{
+			FriendsRetrieved.Invoke();
+		}
 	}
 	
 	public void AddActionToQueue(System.Action methodToAdd)

@@ -18,9 +18,17 @@ public class SocialTests
         return facebook;
     }
 
-    static FriendInfo Friend(string name, int score)
+    // The player Ann, three friends of whom Bob and Cid have the game, and the scores of those who play.
+    static void FillGraph()
     {
-        return new FriendInfo { Name = name, Score = score, PhotoURL = string.Empty, PlayThisGame = true };
+        var graph = Prime31.Facebook.instance;
+        graph.SetPlayer("1", "Ann", "https://graph.example/ann.jpg");
+        graph.AddFriend("2", "Bob", string.Empty, true);
+        graph.AddFriend("3", "Cid", string.Empty, true);
+        graph.AddFriend("4", "Dee", "https://graph.example/dee.jpg", false);
+        graph.Scores["1"] = 150;
+        graph.Scores["2"] = 300;
+        graph.Scores["3"] = 100;
     }
 
     [Fact]
@@ -41,49 +49,63 @@ public class SocialTests
     }
 
     [Fact]
-    public void ASessionAsksForPermissionsThenGetsFriendsAndALaterCheckMakesItAvailable()
+    public void ASessionAsksForPermissionsThenGetsThePlayerFriendsAndScoresFromTheGraph()
     {
+        FillGraph();
         var facebook = Facebook();
-        int ran = 0;
+        int ran = 0, retrieved = 0, errors = 0;
         facebook.AddActionToQueue(() => ran++);
+        facebook.FriendsRetrieved += () => retrieved++;
+        facebook.FriendsRetrivedError += () => errors++;
 
         FacebookManager.sessionOpened("token");
         Assert.Contains("FacebookAndroid.reauthorizeWithPublishPermissions(publish_actions, publish_stream, Friends)", EngineHost.Log);
         FacebookManager.reauthorizationSucceeded();
-        EngineHost.Step();
-        Assert.True(facebook.IsFacebookAvaliable());
-        Assert.Equal(0, ran);
+        EngineHost.Step(3);
 
-        FacebookManager.sessionOpened("token");
-        EngineHost.Step(2);
+        Assert.True(facebook.IsFacebookAvaliable());
+        Assert.Equal(new[] { "Bob 300", "Ann 150", "Cid 100" }, facebook.FriendsWithGame.Select(f => f.Name + " " + f.Score));
+        Assert.True(facebook.FriendsWithGame[1].IsPlayer);
+        Assert.Equal("https://graph.example/ann.jpg", facebook.PlayerInfo.PhotoURL);
+        Assert.Equal(string.Empty, facebook.FriendsWithGame[0].PhotoURL);
+        Assert.Equal(1, retrieved);
         Assert.Equal(1, ran);
 
         Application.internetReachability = NetworkReachability.NotReachable;
         EngineHost.Step();
         Assert.False(facebook.IsFacebookAvaliable());
         Assert.True(facebook.FriendsWithGame.Single().IsPlayer);
+
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        EngineHost.Step();
+        FacebookAndroid.logout();
+        EngineHost.Step(2);
+        Assert.True(errors > 0);
+        Assert.False(facebook.IsFacebookAvaliable());
+        Assert.Equal(1, retrieved);
     }
 
     [Fact]
-    public void WhenAvailableScoresGoToTheGraphAndFriendsAreWalkedByScore()
+    public void ASessionHeldAtStartPostsScoresToTheGraphAndWalksFriendsByScore()
     {
-        var facebook = Facebook();
+        FillGraph();
+        FacebookAndroid.reauthorizeWithPublishPermissions(new[] { "publish_actions", "publish_stream" }, FacebookSessionDefaultAudience.Friends);
         FacebookManager.sessionOpened("token");
         FacebookManager.reauthorizationSucceeded();
-        var high = Friend("High", 300);
-        var low = Friend("Low", 100);
-        facebook.FriendsWithGame = new List<FriendInfo> { low, high };
-        FacebookManager.sessionOpened("token");
-        EngineHost.Step();
-        Assert.DoesNotContain(EngineHost.Log, l => l.StartsWith("Error"));
+        var facebook = Facebook();
+        EngineHost.Step(2);
+        Assert.True(facebook.IsFacebookAvaliable());
 
         facebook.SubmitScore(200);
         facebook.PostMessage("Beat me");
+        EngineHost.Step();
 
         Assert.Contains("Facebook.graphRequest(me/scores, POST, score=200)", EngineHost.Log);
-        Assert.Equal(new[] { high, facebook.PlayerInfo, low }, facebook.FriendsWithGame);
-        Assert.Same(high, facebook.GetNextFriendToBeat(200));
-        Assert.Same(low, facebook.GetPreviousFriendAtScore(200));
+        Assert.Equal(200, Prime31.Facebook.instance.Scores["1"]);
+        Assert.Equal(new[] { "Bob", "Ann", "Cid" }, facebook.FriendsWithGame.Select(f => f.Name));
+        Assert.Equal("Bob", facebook.GetNextFriendToBeat(200).Name);
+        Assert.Equal("Cid", facebook.GetPreviousFriendAtScore(200).Name);
+        Assert.DoesNotContain(EngineHost.Log, l => l.StartsWith("Error"));
         Assert.Contains("FacebookAndroid.showDialog(stream.publish, name=Kill All Zombies!, message=Beat me)", EngineHost.Log);
     }
 

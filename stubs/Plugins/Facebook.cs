@@ -1,6 +1,6 @@
 // Stand-in for the Facebook Android plugin and its Prime31 types: no Facebook service is reached; calls are logged, the session is
-// plain state that only the native side's callback methods (standing for that side) open or grant, and a graph request answers
-// with its failure.
+// plain state that only the native side's callback methods (standing for that side) open or grant, and a graph request is answered
+// on the next frame from a small graph that a test fills: the player, their friends and the game's scores.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Prime31
 {
-    public enum HTTPVerb { POST }
+    public enum HTTPVerb { GET, POST }
 
     public class P31Error
     {
@@ -23,12 +23,66 @@ namespace Prime31
 
         public string accessToken;
 
+        Dictionary<string, object> _me;
+        readonly List<Dictionary<string, object>> _friends = new List<Dictionary<string, object>>();
+        internal readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
+
         public static Facebook instance { get { return _instance ?? (_instance = new Facebook()); } }
+
+        // A picture address may be empty: the graph then gives that user no picture.
+        internal void SetPlayer(string id, string name, string pictureUrl) { _me = User(id, name, pictureUrl); }
+
+        internal void AddFriend(string id, string name, string pictureUrl, bool hasGame)
+        {
+            var friend = User(id, name, pictureUrl);
+            if (hasGame) friend["installed"] = true;
+            _friends.Add(friend);
+        }
+
+        static Dictionary<string, object> User(string id, string name, string pictureUrl)
+        {
+            var user = new Dictionary<string, object> { { "id", id }, { "name", name } };
+            if (pictureUrl != string.Empty) user["picture"] = new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", pictureUrl } } } };
+            return user;
+        }
 
         public void graphRequest(string path, HTTPVerb verb, Dictionary<string, object> parameters, Action<string, object> completionHandler)
         {
             Debug.Log("Facebook.graphRequest(" + path + ", " + verb + ", " + string.Join(", ", parameters.Select(p => p.Key + "=" + p.Value)) + ")");
-            if (completionHandler != null) completionHandler("the graph service cannot be reached", null);
+            EngineHost.NextFrame(() => Answer(path, verb, parameters, completionHandler));
+        }
+
+        // Answers in the decoded JSON form: an object is a Dictionary<string, object>, an array a List<object>, a number a long.
+        void Answer(string path, HTTPVerb verb, Dictionary<string, object> parameters, Action<string, object> completionHandler)
+        {
+            object result = null;
+            string error = null;
+            var fields = parameters.ContainsKey("fields") ? ((string)parameters["fields"]).Split(',') : null;
+            if (!FacebookAndroid.isSessionValid() || _me == null) error = "no session is open";
+            else if (verb == HTTPVerb.GET && path == "me") result = Only(_me, fields);
+            else if (verb == HTTPVerb.GET && path == "me/friends") result = Data(_friends.Select(f => Only(f, fields)));
+            else if (verb == HTTPVerb.GET && path == "app/scores")
+            {
+                var scored = new[] { _me }.Concat(_friends).Where(u => Scores.ContainsKey((string)u["id"]));
+                result = Data(scored.Select(u => new Dictionary<string, object> { { "user", Only(u, new[] { "id", "name" }) }, { "score", Scores[(string)u["id"]] } }));
+            }
+            else if (verb == HTTPVerb.POST && path == "me/scores")
+            {
+                Scores[(string)_me["id"]] = long.Parse((string)parameters["score"]);
+                result = true;
+            }
+            else error = "the graph holds no " + verb + " " + path;
+            if (completionHandler != null) completionHandler(error, result);
+        }
+
+        static Dictionary<string, object> Only(Dictionary<string, object> user, string[] fields)
+        {
+            return user.Where(p => fields == null || fields.Contains(p.Key)).ToDictionary(p => p.Key, p => p.Value);
+        }
+
+        static Dictionary<string, object> Data(IEnumerable<Dictionary<string, object>> items)
+        {
+            return new Dictionary<string, object> { { "data", items.Cast<object>().ToList() } };
         }
     }
 }

@@ -19,6 +19,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> Roots = new List<GameObject>();
         static readonly List<GameObject> _assets = new List<GameObject>();
         static readonly List<Routine> _routines = new List<Routine>();
+        static readonly List<Action> _answers = new List<Action>();
         static HashSet<Tuple<BoxCollider, BoxCollider>> _contacts = new HashSet<Tuple<BoxCollider, BoxCollider>>();
         static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
 
@@ -49,6 +50,7 @@ namespace UnityEngine
             Roots.Clear();
             _assets.Clear();
             _routines.Clear();
+            _answers.Clear();
             _contacts.Clear();
             Log.Clear();
             Frame = 0;
@@ -96,6 +98,13 @@ namespace UnityEngine
                 foreach (var b in behaviours)
                 {
                     if (!b._started && Live(b)) { b._started = true; Send(b, "Start"); }
+                }
+                var answers = _answers.ToArray();
+                _answers.Clear();
+                foreach (var answer in answers)
+                {
+                    try { answer(); }
+                    catch (Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message + " (in a service's answer)"); }
                 }
                 Call(behaviours, "Update");
                 StepRoutines();
@@ -203,6 +212,9 @@ namespace UnityEngine
             var routine = new Routine { Owner = owner, Body = body };
             if (Advance(routine)) _routines.Add(routine);
         }
+
+        // A service stand-in's answer to a call: it comes on the next frame, before Update, not inside the call.
+        internal static void NextFrame(Action answer) { _answers.Add(answer); }
 
         static void StepRoutines()
         {
