@@ -26,9 +26,9 @@ public class SocialTests
         graph.AddFriend("2", "Bob", string.Empty, true);
         graph.AddFriend("3", "Cid", string.Empty, true);
         graph.AddFriend("4", "Dee", "https://graph.example/dee.jpg", false);
-        graph.Scores["1"] = 150;
-        graph.Scores["2"] = 300;
-        graph.Scores["3"] = 100;
+        graph._scores["1"] = 150;
+        graph._scores["2"] = 300;
+        graph._scores["3"] = 100;
     }
 
     [Fact]
@@ -101,7 +101,7 @@ public class SocialTests
         EngineHost.Step();
 
         Assert.Contains("Facebook.graphRequest(me/scores, POST, score=200)", EngineHost.Log);
-        Assert.Equal(200, Prime31.Facebook.instance.Scores["1"]);
+        Assert.Equal(200, Prime31.Facebook.instance._scores["1"]);
         Assert.Equal(new[] { "Bob", "Ann", "Cid" }, facebook.FriendsWithGame.Select(f => f.Name));
         Assert.Equal("Bob", facebook.GetNextFriendToBeat(200).Name);
         Assert.Equal("Cid", facebook.GetPreviousFriendAtScore(200).Name);

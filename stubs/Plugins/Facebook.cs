@@ -25,7 +25,7 @@ namespace Prime31
 
         Dictionary<string, object> _me;
         readonly List<Dictionary<string, object>> _friends = new List<Dictionary<string, object>>();
-        internal readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
+        internal readonly Dictionary<string, long> _scores = new Dictionary<string, long>();
 
         public static Facebook instance { get { return _instance ?? (_instance = new Facebook()); } }
 
@@ -63,12 +63,12 @@ namespace Prime31
             else if (verb == HTTPVerb.GET && path == "me/friends") result = Data(_friends.Select(f => Only(f, fields)));
             else if (verb == HTTPVerb.GET && path == "app/scores")
             {
-                var scored = new[] { _me }.Concat(_friends).Where(u => Scores.ContainsKey((string)u["id"]));
-                result = Data(scored.Select(u => new Dictionary<string, object> { { "user", Only(u, new[] { "id", "name" }) }, { "score", Scores[(string)u["id"]] } }));
+                var scored = new[] { _me }.Concat(_friends).Where(u => _scores.ContainsKey((string)u["id"]));
+                result = Data(scored.Select(u => new Dictionary<string, object> { { "user", Only(u, new[] { "id", "name" }) }, { "score", _scores[(string)u["id"]] } }));
             }
             else if (verb == HTTPVerb.POST && path == "me/scores")
             {
-                Scores[(string)_me["id"]] = long.Parse((string)parameters["score"]);
+                _scores[(string)_me["id"]] = long.Parse((string)parameters["score"]);
                 result = true;
             }
             else error = "the graph holds no " + verb + " " + path;
