@@ -9,6 +9,7 @@ public class CollectibleManager : MonoBehaviour {
     // Use this for initialization
     void Start () {
         _instance = this;
+        _isDestroying = false;
         _objectPool = new ObjectPool<FXController>(this.gameObject, false);
         _objectPool.Allocate(_collectibleFX);
     }
@@ -36,7 +37,7 @@ public class CollectibleManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Once destroyed, Instance returns null so late callers do not reach a dead manager.
+    /// Once destroyed, Instance returns null until a new manager starts, so late callers do not reach a dead manager.
     /// </summary>
     private static bool _isDestroying = false;
     private static CollectibleManager _instance;

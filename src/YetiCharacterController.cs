@@ -179,7 +179,7 @@ public class YetiCharacterController : MonoBehaviour {
 
                 foreach(var touchingWall in _touchingWalls){
                     // The wall just left may still be overlapping, so it is skipped.
-                    if(!_currentWall.Equals(touchingWall)){
+                    if(_currentWall == null || !_currentWall.Equals(touchingWall)){
                         objectToSnap = touchingWall;
                         break;
                     }

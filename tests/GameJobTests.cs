@@ -94,6 +94,11 @@ public partial class GameJobTests
     public void PickupsOnTheJumpPathCountOnceAndPlayAnEffect()
     {
         Load();
+        Object.Destroy(_scene.Root);
+        EngineHost.Step();
+        _scene = GameScene.Load();
+        _scene.Chunks._chunksAvailable = new[] { _scene.PlainChunk };
+        EngineHost.Step();
         StartAndCross();
         EngineHost.Step(100);
 

@@ -35,19 +35,31 @@ public partial class GameJobTests
         Assert.Equal(700, PlayerPrefs.GetInt(MainGameController.PlayerScoreSaveKey, 0));
     }
 
+    GameObject WallAt(float x)
+    {
+        var wall = new GameObject("WallBehind");
+        wall.tag = "Wall";
+        wall.AddComponent<BoxCollider>().size = new Vector3(40, 2000, 1);
+        wall.transform.parent = _scene.Root.transform;
+        wall.transform.localPosition = new Vector3(x, 0, 0);
+        return wall;
+    }
+
     [Fact]
     public void AWallIsTakenOnlyInTheDirectionOfTravel()
     {
         Load();
         Click("start");
-        EngineHost.Step(400);
+        var behindAtStart = WallAt(HeroX - 40);
+        EngineHost.Step(2);
+        Assert.Equal(YetiCharacterController.YetiState.ChangingWalls, HeroState);
+        Assert.DoesNotContain(EngineHost.Log, l => l.StartsWith("Error"));
+        Object.Destroy(behindAtStart);
+
+        EngineHost.Step(398);
         Click("tap");
         EngineHost.Step(5);
-        var behind = new GameObject("WallBehind");
-        behind.tag = "Wall";
-        behind.AddComponent<BoxCollider>().size = new Vector3(40, 2000, 1);
-        behind.transform.parent = _scene.Root.transform;
-        behind.transform.localPosition = new Vector3(HeroX + 40, 0, 0);
+        WallAt(HeroX + 40);
 
         EngineHost.Step(2);
 
