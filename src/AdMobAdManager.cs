@@ -30,10 +30,10 @@ public class AdMobAdManager : MonoBehaviour
 		_adMobInited = true;
 		
 		// Listen for any AdMob events you want to be notified of
-		AdMobAndroidManager.interstitialReceivedAdEvent += onReceiveBannerEvent;
-		AdMobAndroidManager.interstitialFailedToReceiveAdEvent += noAdAvailableEvent;
-		AdMobAndroidManager.interstitialPresentingScreenEvent += onWillOpenLandingPageEvent;
-		AdMobAndroidManager.interstitialDismissingScreenEvent += onWillCloseLandingPageEvent;
+		AdMobAndroidManager.receivedAdEvent += onReceiveBannerEvent;
+		AdMobAndroidManager.failedToReceiveAdEvent += noAdAvailableEvent;
+		AdMobAndroidManager.willPresentScreenEvent += onWillOpenLandingPageEvent;
+		AdMobAndroidManager.willDismissScreenEvent += onWillCloseLandingPageEvent;
 		
 		// Set up the AdMob singleton and request an ad
 		spaceId = "YOUR_ADMOB_PUBLISHER_ID";
@@ -143,10 +143,10 @@ public class AdMobAdManager : MonoBehaviour
 		if (!AdsManager.IsDestroying)
 		{
 			// Remove all the event handlers
-			AdMobAndroidManager.interstitialReceivedAdEvent -= onReceiveBannerEvent;
-			AdMobAndroidManager.interstitialFailedToReceiveAdEvent -= noAdAvailableEvent;
-			AdMobAndroidManager.interstitialPresentingScreenEvent -= onWillOpenLandingPageEvent;
-			AdMobAndroidManager.interstitialDismissingScreenEvent -= onWillCloseLandingPageEvent;
+			AdMobAndroidManager.receivedAdEvent -= onReceiveBannerEvent;
+			AdMobAndroidManager.failedToReceiveAdEvent -= noAdAvailableEvent;
+			AdMobAndroidManager.willPresentScreenEvent -= onWillOpenLandingPageEvent;
+			AdMobAndroidManager.willDismissScreenEvent -= onWillCloseLandingPageEvent;
 		}
 	}
 }

@@ -27,13 +27,16 @@ public class LocaleTextEntry{
 	}
 	
     /// <summary>
-    /// Dereferences both sides, so comparing with null through this operator throws.
+    /// Null equals only null; otherwise key and text are compared.
     /// </summary>
     public static bool operator ==(LocaleTextEntry a, LocaleTextEntry b) {
+        if ((object)a == null || (object)b == null) {
+            return (object)a == (object)b;
+        }
         return ((a.key == b.key) && (a.text == b.text));
     }
 
     public static bool operator !=(LocaleTextEntry a, LocaleTextEntry b) {
-        return ((a.key != b.key) || (a.text != b.text));
+        return !(a == b);
     }
 }

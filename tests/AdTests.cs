@@ -89,8 +89,8 @@ public class AdTests
         Assert.Equal(1, Count("AdMobAndroid.createBanner(smart_banner, BottomCenter)"));
 
         CheckBanner(() => admob.BannerReadyToShow, (e, v, c) => { admob.EnteringAd = e; admob.AdViewd = v; admob.AdCanceled = c; },
-            AdMobAndroidManager.interstitialDidReceiveAd, () => AdMobAndroidManager.interstitialDidFailToReceiveAd("none"),
-            AdMobAndroidManager.interstitialWillPresentScreen, AdMobAndroidManager.interstitialWillDismissScreen);
+            AdMobAndroidManager.bannerDidReceiveAd, () => AdMobAndroidManager.bannerDidFailToReceiveAd("none"),
+            AdMobAndroidManager.bannerWillPresentScreen, AdMobAndroidManager.bannerWillDismissScreen);
         admob.HideBanner();
         admob.OpenMoreGames();
         Assert.Contains("AdMobAndroid.hideBanner(True)", EngineHost.Log);

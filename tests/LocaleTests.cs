@@ -105,6 +105,7 @@ public class LocaleTests
 
         Assert.IsType<TextDictionaryParser>(DictionaryParserCreator.Create(txt));
         Assert.Equal(new[] { "hello=Hello" }, fromTxt.Select(e => e.key + "=" + e.text));
+        Assert.True(fromTxt[0] != null && !(null == fromTxt[0]));
         Assert.Contains(EngineHost.Log, l => l.StartsWith("Error: "));
         Assert.Equal(new[] { "one=1;uno", "two=2" }, fromCsv.Select(e => e.key + "=" + e.text));
         Assert.Null(DictionaryParserCreator.Create(Path.Combine(folder, "extra.xml")));

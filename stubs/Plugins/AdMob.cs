@@ -17,16 +17,16 @@ public static class AdMobAndroid
 
 public static class AdMobAndroidManager
 {
-    public static event Action interstitialReceivedAdEvent;
-    public static event Action<string> interstitialFailedToReceiveAdEvent;
-    public static event Action interstitialPresentingScreenEvent;
-    public static event Action interstitialDismissingScreenEvent;
+    public static event Action receivedAdEvent;
+    public static event Action<string> failedToReceiveAdEvent;
+    public static event Action willPresentScreenEvent;
+    public static event Action willDismissScreenEvent;
 
-    public static void interstitialDidReceiveAd() { if (interstitialReceivedAdEvent != null) interstitialReceivedAdEvent(); }
+    public static void bannerDidReceiveAd() { if (receivedAdEvent != null) receivedAdEvent(); }
 
-    public static void interstitialDidFailToReceiveAd(string error) { if (interstitialFailedToReceiveAdEvent != null) interstitialFailedToReceiveAdEvent(error); }
+    public static void bannerDidFailToReceiveAd(string error) { if (failedToReceiveAdEvent != null) failedToReceiveAdEvent(error); }
 
-    public static void interstitialWillPresentScreen() { if (interstitialPresentingScreenEvent != null) interstitialPresentingScreenEvent(); }
+    public static void bannerWillPresentScreen() { if (willPresentScreenEvent != null) willPresentScreenEvent(); }
 
-    public static void interstitialWillDismissScreen() { if (interstitialDismissingScreenEvent != null) interstitialDismissingScreenEvent(); }
+    public static void bannerWillDismissScreen() { if (willDismissScreenEvent != null) willDismissScreenEvent(); }
 }
