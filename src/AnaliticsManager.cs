@@ -50,19 +50,18 @@ public class AnaliticsManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Builds a bucket label from num and a power of ten, e.g. num 3, decimals 2 gives "300-400";
-	/// with isFive and num 7 gives "500-1000".
+	/// Builds a bucket label from num and a power of ten, e.g. num 345, decimals 2 gives "300-400";
+	/// with isFive and num 745 gives "500-1000".
 	/// </summary>
 	string GetRangeInDecimals( int num, int decimals, bool isFive = false )
 	{
 		int count = 0;
-		// Loop stops after decimals+1 divisions, so num is usually reduced to 0 for small inputs
-		// before the range is built.
+		// Loop stops after decimals divisions, leaving the digits above the power of ten.
 		while ( num > 0 )
 		{
 			count++;
 			num /= 10;
-			if( count > decimals )
+			if( count >= decimals )
 				break;
 		}
 		

@@ -14,8 +14,9 @@ public class CsvDictionaryParser : IDictionaryLanguageParser {
 	{
 		List<LocaleTextEntry> entries = new List<LocaleTextEntry>();
 		if(fileName != null){
+			TextReader reader = null;
 			try{
-				TextReader reader = new StreamReader(fileName);
+				reader = new StreamReader(fileName);
 				while(reader.Peek() != -1){
 					string line = reader.ReadLine();
 					// Only the first separator splits, so later ';' or ',' stay inside the text.
@@ -32,7 +33,7 @@ public class CsvDictionaryParser : IDictionaryLanguageParser {
 				}
 				reader.Close();
 			}catch(Exception e){
-				// The reader is not closed when an exception is thrown here.
+				if(reader != null) reader.Close();
 				Debug.LogError("Error at: "+fileName+" ("+e.Message+") - Probably wrong line ending, blank lines or missing key/value separator.");
 			}
 		}

@@ -277,6 +277,16 @@ public class FacebookConnectionManager : MonoBehaviour
 			CheckFacebookStage();
 	}
 	
+	void OnDestroy()
+	{
+			FacebookManager.sessionOpenedEvent -= FacebookLoggedIn;
+			FacebookManager.loginFailedEvent -= FacebookLoginFailed;
+			FacebookManager.reauthorizationSucceededEvent -= ReauthorizationSucess;
+			FacebookManager.reauthorizationFailedEvent -= ReauthorizationFail;
+			FacebookManager.graphRequestCompletedEvent -= GraphRequestResult;
+			FacebookManager.graphRequestFailedEvent -= GraphRequestFail;
+	}
+	
 	
 	
 	public void ChangeState(FacebookState stateToChange)

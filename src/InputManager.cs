@@ -86,7 +86,7 @@ public class InputManager : MonoBehaviour
 				if( EventInputDown != null )
 					EventInputDown( touch.position );
             }
-            else if (touch.phase == TouchPhase.Ended) 
+            else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) 
 			{
 				_inputDown = false;
 				if( EventInputUp != null )

@@ -14,14 +14,14 @@ public class TextDictionaryParser : IDictionaryLanguageParser {
 	{
 		List<LocaleTextEntry> entries = new List<LocaleTextEntry>();
 		if(fileName != null){
+			TextReader reader = null;
 			try{
-				TextReader reader = new StreamReader(fileName);
+				reader = new StreamReader(fileName);
 				while(reader.Peek() != -1){
 					string line = reader.ReadLine();
 					
-                    // Splitting on every '=' keeps only the part before the second '=', so an '='
-                    // inside the text cuts it short.
-                    string[] tmp = line.Split(new char[] { '=' });
+                    // Only the first '=' splits, so an '=' inside the text stays in it.
+                    string[] tmp = line.Split(new char[] { '=' }, 2);
 
 					LocaleTextEntry entry = new LocaleTextEntry();
 					entry.key = tmp[0];
@@ -33,6 +33,7 @@ public class TextDictionaryParser : IDictionaryLanguageParser {
 				}
 				reader.Close();
 			}catch(Exception e){
+				if(reader != null) reader.Close();
 				Debug.LogError(e.Message);
 			}
 		}
