@@ -9,6 +9,11 @@ public partial class GameJobTests
     void Load()
     {
         EngineHost.Reset();
+        LoadScene();
+    }
+
+    void LoadScene()
+    {
         _scene = GameScene.Load();
         _scene.Chunks._chunksAvailable = new[] { _scene.PlainChunk };
         EngineHost.Step();
@@ -96,9 +101,7 @@ public partial class GameJobTests
         Load();
         Object.Destroy(_scene.Root);
         EngineHost.Step();
-        _scene = GameScene.Load();
-        _scene.Chunks._chunksAvailable = new[] { _scene.PlainChunk };
-        EngineHost.Step();
+        LoadScene();
         StartAndCross();
         EngineHost.Step(100);
 
