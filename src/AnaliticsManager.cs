@@ -85,10 +85,10 @@ public class AnaliticsManager : MonoBehaviour
 			}
 		}
 
-		string b = (num *pow).ToString();
-		string c = ((num + (isFive ? 5 : 1))*pow).ToString();
+		string lowerBound = (num *pow).ToString();
+		string upperBound = ((num + (isFive ? 5 : 1))*pow).ToString();
 		
-		string range = b + "-"+ c;
+		string range = lowerBound + "-"+ upperBound;
 		
 		return range;
 	}

@@ -293,7 +293,7 @@ public class FacebookConnectionManager : MonoBehaviour
 	{
 		if (stateToChange != _currentState)
 		{
-			bool possToCh = true;
+			bool possibleToChange = true;
 			
 			switch(_currentState)
 			{
@@ -306,7 +306,7 @@ public class FacebookConnectionManager : MonoBehaviour
 				case FacebookState.GetFriends:
 					if (_friendsWithGame == null || _playerInfo == null)
 					{
-						possToCh = false;
+						possibleToChange = false;
 					}
 				break;
 				case FacebookState.Avaliable:
@@ -317,7 +317,7 @@ public class FacebookConnectionManager : MonoBehaviour
 				break;
 			}
 			
-			if (possToCh)
+			if (possibleToChange)
 			{
 				switch (stateToChange)
 				{

@@ -153,19 +153,19 @@ public static class LocaleManager {
             AndroidJavaObject enLocale = javaLocaleClass.GetStatic<AndroidJavaObject>("US");
             // The language display name is taken in US English so it can match SystemLanguage
             // names like "Japanese".
-            string cS = localeObject.Call<string>("getDisplayLanguage", enLocale);
+            string displayLanguage = localeObject.Call<string>("getDisplayLanguage", enLocale);
 
-            SystemLanguage cL;
+            SystemLanguage systemLanguage;
             try
             {
-                cL = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), cS);
+                systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), displayLanguage);
             }
             catch
             {
                 // Names that are not SystemLanguage members fall back to English.
-                cL = SystemLanguage.English;
+                systemLanguage = SystemLanguage.English;
             }
-            _curSystemLang = cL.ToString();
+            _curSystemLang = systemLanguage.ToString();
             Debug.Log("SELECTED LANGUAGE: " + _curSystemLang);
 
             if (_curSystemLang.Equals("Chinese"))

@@ -123,12 +123,12 @@ public class MainGameController : MonoBehaviour {
     /// One plus the gap between the current and the designed aspect: 768x1024 gives 0.75, so 1.083.
     /// </summary>
     public static float ScreenDesignRatioFactor(){
-        var iphoneAR = ((float)Screen.width/(float)Screen.height);
+        var screenAspectRatio = ((float)Screen.width/Screen.height);
         
-        var test = iphoneAR - ORIGINAL_ASPECT_RATIO;//0.6666667f
+        var aspectRatioDifference = screenAspectRatio - ORIGINAL_ASPECT_RATIO;//0.6666667f
         
         // An aspect far narrower than 2:3 can bring this close to zero or below.
-        return (1 + test);
+        return (1 + aspectRatioDifference);
     }
 
     void StartGame(){

@@ -35,8 +35,8 @@ public class PopupController : MonoBehaviour
 			if (_instance == null)
 			{
 				//first instatiate the Controller (copy it to scene)
-				GameObject mainSoundControllerPrefab = Resources.Load("Popup/PopupController", typeof(GameObject)) as GameObject;
-				GameObject instance = Instantiate(mainSoundControllerPrefab) as GameObject;
+				GameObject popupControllerPrefab = Resources.Load("Popup/PopupController", typeof(GameObject)) as GameObject;
+				GameObject instance = Instantiate(popupControllerPrefab) as GameObject;
 				
 				_instance = instance.transform.Find("PopupCamera/Anchor/PopupController").GetComponent<PopupController>();
 				

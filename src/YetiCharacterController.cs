@@ -147,13 +147,13 @@ public class YetiCharacterController : MonoBehaviour {
             var xPos = _currentWall.transform.localPosition.x; 
 
             // Example: scale.x 20 and collider width 10 give an offset of 10.
-            var usingCol = _currentWall.transform.localScale.x > collider.size.x? _currentWall.transform.localScale.x / 2: collider.size.x/2;
+            var halfWallWidth = _currentWall.transform.localScale.x > collider.size.x? _currentWall.transform.localScale.x / 2: collider.size.x/2;
 
             if(_facingRight){
-                xPos += usingCol;
+                xPos += halfWallWidth;
                 xPos += currentFrame.transform.localScale.x/2;
             } else {
-                xPos -= usingCol;
+                xPos -= halfWallWidth;
                 xPos -= currentFrame.transform.localScale.x/2;
             }
 
@@ -239,12 +239,11 @@ public class YetiCharacterController : MonoBehaviour {
 
         if(_currentWall == null || !_currentWall.Equals(objectToSnap)){
 
-            bool wereTravelingLeft = false;
+            bool wereTravelingAgainstFacing = false;
             bool wallsLeftToRight = false;
 
-            // Moving against the facing direction counts as travelling left here.
             if((!_facingRight && _currentSideVelocity > 0) || (_facingRight && _currentSideVelocity < 0)){
-                wereTravelingLeft = true;       
+                wereTravelingAgainstFacing = true;       
             }
 
             if(gameObject.transform.localPosition.x > objectToSnap.transform.localPosition.x){
@@ -256,8 +255,8 @@ public class YetiCharacterController : MonoBehaviour {
             var wallLeftToRightAndFacingRight = (wallsLeftToRight && _facingRight);
             var wallRightToLeftAndFacingLeft = (!wallsLeftToRight && !_facingRight);
 
-            if((wereTravelingLeft && (wallLeftToRightAndFacingRight || wallRightToLeftAndFacingLeft))
-                || (!wereTravelingLeft && !(wallLeftToRightAndFacingRight || wallRightToLeftAndFacingLeft))){
+            if((wereTravelingAgainstFacing && (wallLeftToRightAndFacingRight || wallRightToLeftAndFacingLeft))
+                || (!wereTravelingAgainstFacing && !(wallLeftToRightAndFacingRight || wallRightToLeftAndFacingLeft))){
 
                 // Facing is taken from which side the wall is on, so the next jump goes away from
                 // it.
