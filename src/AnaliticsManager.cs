@@ -88,9 +88,7 @@ public class AnaliticsManager : MonoBehaviour
 		string lowerBound = (num *pow).ToString();
 		string upperBound = ((num + (isFive ? 5 : 1))*pow).ToString();
 		
-		string range = lowerBound + "-"+ upperBound;
-		
-		return range;
+		return lowerBound + "-"+ upperBound;
 	}
 	
 	void Start () 

@@ -82,7 +82,7 @@ public class ChuncksManager : MonoBehaviour {
         _distanceToSpawnNextChunck = _distance + MainGameController.SCREEN_SIZE_DESIGNED;
 
         foreach(var wall in newChunck.WallsInThisChunck){
-            var newWall = CreateWall(_chunksRoot, wall);
+            CreateWall(_chunksRoot, wall);
         }
 
         _currentChunk = newChunck;

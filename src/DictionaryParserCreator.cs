@@ -7,8 +7,6 @@ public class DictionaryParserCreator {
 	/// </summary>
 	public static IDictionaryLanguageParser Create(string fileName)
 	{
-		IDictionaryLanguageParser parser = null;
-		
 		string fileExtension = Path.GetExtension(fileName);
 		
 		if(fileExtension.Equals(".txt")){
@@ -18,6 +16,6 @@ public class DictionaryParserCreator {
 			return new CsvDictionaryParser();
 		}
 		
-		return parser;
+		return null;
 	}
 }

@@ -191,9 +191,7 @@ public class FacebookConnectionManager : MonoBehaviour
 	
 	public bool HasAllPermissions()
 	{
-		List<object> perms = null;
-		
-		perms = FacebookAndroid.getSessionPermissions();
+		List<object> perms = FacebookAndroid.getSessionPermissions();
 		
 		if (perms.Contains("publish_actions") && perms.Contains("publish_stream"))
 		{
@@ -206,11 +204,7 @@ public class FacebookConnectionManager : MonoBehaviour
 	
 	private bool SessionValid()
 	{
-		bool session = false;
-		
-		session = FacebookAndroid.isSessionValid();
-		
-		return session;
+		return FacebookAndroid.isSessionValid();
 	}
 	
 	//matchine state

@@ -77,11 +77,7 @@ public class GooglePlayServicesControl : MonoBehaviour
 
   public bool IsAuthenticated()
   {
-    bool _authenticated = false;
-
-    _authenticated = PlayGameServices.isSignedIn();
-
-    return _authenticated;
+    return PlayGameServices.isSignedIn();
   }
 
   /// <summary>

@@ -68,7 +68,7 @@ public class LetangAdManager : MonoBehaviour
 	{
 		if( AdsManager.Instance.LetangAvailable )
 		{
-            AdunionIns.Instance.ShowBannerAdCs(7);
+            AdunionIns.Instance.ShowBannerAdCs(AdUnionBannerPos.POS_MID_BOTTOM);
 		}
 	}
 	

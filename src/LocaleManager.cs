@@ -124,9 +124,7 @@ public static class LocaleManager {
 	}
 	
 	public static string GetUnformattedString(string key){
-       string returnValue = null;
-
-        returnValue = GetString(key);
+       string returnValue = GetString(key);
         if (returnValue == null)
             return key;
         
